@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CreditsButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        SendMessageUpwards("ShowMenu", false);
+        SendMessageUpwards("ShowCredits", true);
+    }
+}
