@@ -25,6 +25,7 @@ public class DiceRoll : MonoBehaviour
         dieOneValue = 0;
         dieTwoValue = 0;
         diceSpawnPoint = GameObject.Find("DiceSpawnPoint");
+        dice.Clear();
         diceDestroyed = true;
         forceDelta = 0.1f;
     }

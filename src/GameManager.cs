@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The setter also saves the state under "State" for ResumeGame. Writes to the field directly,
-    /// as in Start, ResumeGame and InviteeLoad4PGame, leave the saved value unchanged.
+    /// as in Start, ResumeGame and InviteeLoadGame, leave the saved value unchanged.
     /// </summary>
     public GameState State { get { return state; } set { state = value; PlayerPrefs.SetInt("State", (int)state); } }
     public bool Host { get { return host; } set { host = value; } }
@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Falls back to searching the scene when accessed before Awake. It returns null, after
-    /// logging, if no GameManager exists. Static callers such as InviteeLoad4PGame dereference it
+    /// logging, if no GameManager exists. Static callers such as InviteeLoadGame dereference it
     /// without a check.
     /// </summary>
     public static GameManager Inst
@@ -293,6 +293,12 @@ public class GameManager : MonoBehaviour
 
     public void ShowDCLog(string txt)
     {
+        if (err != null)
+        {
+            err.enabled = true;
+            err.text = txt;
+            StartCoroutine(HideDCLog());
+        }
     }
 
     public void PlayButtonSound()
@@ -928,6 +934,7 @@ public class GameManager : MonoBehaviour
 
     public static void InviteeLoad2PGame(byte[] playerData)
     {
+        InviteeLoadGame(playerData, 2, GameState.internetTwoPlayer);
     }
 
     private void ShowInviteeMessage(string message)
@@ -947,14 +954,19 @@ public class GameManager : MonoBehaviour
     {
     }
 
+    public static void InviteeLoad4PGame(byte[] hostData)
+    {
+        InviteeLoadGame(hostData, 4, GameState.internetFourPlayer);
+    }
+
     /// <summary>
     /// Called on the receiver of host data. A host receiving it means the game has two hosts, so it
     /// reports "Error" and goes to the disconnect scene. Every failure path returns silently when
-    /// MPGameOn is false. The payload is UTF-8 text with exactly five comma-separated fields: four
-    /// "name;Colour" entries, then the theme. For example,
+    /// MPGameOn is false. The payload is UTF-8 text with exactly players + 1 comma-separated fields:
+    /// one "name;Colour" entry per player, then the theme. For example, for four players,
     /// "P1;Blue,P2;Yellow,P3;Green,P4;Red,LivingRoom".
     /// </summary>
-    public static void InviteeLoad4PGame(byte[] hostData)
+    private static void InviteeLoadGame(byte[] hostData, int players, GameState gameState)
     {
         if (Inst.host)
         {
@@ -975,10 +987,10 @@ public class GameManager : MonoBehaviour
             }
             string pData = System.Text.Encoding.UTF8.GetString(hostData);
             string[] ps = pData.Split(',');
-            if (ps.Length == 5)              //hardcased for four player internet multiplayer game
+            if (ps.Length == players + 1)              //one entry per player, then the theme
             {
                 if ((Inst.LocalPlayerName == string.Empty)
-                    && !Inst.ut.IsValidTheme(ps[4]))
+                    && !Inst.ut.IsValidTheme(ps[players]))
                 {
                     if (!Inst.MPGameOn)
                     {
@@ -991,10 +1003,10 @@ public class GameManager : MonoBehaviour
                     Inst.StartCoroutine(Inst.GoToStoneWall("\n" + " error in transit: theme"));
                     return;
                 }
-                Inst.LevelToPlay = ps[4];
+                Inst.LevelToPlay = ps[players];
                 // Entries are added to humanPlayers as they are read. One entry with a missing or
                 // invalid colour aborts the load, but the earlier entries stay registered.
-                for (int i = 0; i < 4; i ++)
+                for (int i = 0; i < players; i ++)
                 {
                     string[] indPis = ps[i].Split(';');
                     if (indPis.Length > 1 && Inst.ut.IsValidTeamColor(Inst.ut.GetColorFromString(indPis[1])))
@@ -1023,7 +1035,7 @@ public class GameManager : MonoBehaviour
                 }
                 // Assigned to the field rather than State, so this online state is not written to
                 // PlayerPrefs.
-                Inst.state = GameState.internetFourPlayer;
+                Inst.state = gameState;
                 // Change the caption to ... white
                 if (Inst.inviteeMessage != null)
                 {
@@ -1054,6 +1066,7 @@ public class GameManager : MonoBehaviour
 
     public void SendCurrentPlayerMessage(string cPlayer)
     {
+        MatchService.Send("ReceiveCurrentPlayerMessage", cPlayer);
     }
 
     /// <summary>
@@ -1103,6 +1116,7 @@ public class GameManager : MonoBehaviour
 
     public void SendCurrentPlayerStateMessages(string message)
     {
+        MatchService.Send("ReceiveCurrentPlayerStateMessage", message);
     }
 
     public void ReceiveCurrentPlayerStateMessage(string m)

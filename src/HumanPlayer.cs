@@ -220,7 +220,7 @@ public class HumanPlayer:Player {
 
 	void HideDiceSelectionTip()
 	{
-		UIController.UIC.ShowTapPawnTipPanel(ut.GetColorInString(myColor), false);
+		UIController.UIC.ShowSelectDieValue(ut.GetColorInString(myColor), false);
 		dicSelectionTipShowing = false;
 	}
 
@@ -271,7 +271,7 @@ public class HumanPlayer:Player {
 					if(GameManager.Inst.State == GameState.internetTwoPlayer ||
 					   GameManager.Inst.State == GameState.internetFourPlayer)
 					{
-						GameManager.Inst.SendCurrentPlayerStateMessages("roll,rolling dice ..."+name);
+						GameManager.Inst.SendCurrentPlayerStateMessages("roll,rolling dice ...,"+name);
 					}
 				}
 				else

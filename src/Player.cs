@@ -57,6 +57,7 @@ public class Player : MonoBehaviour
         set
         {
             score = value;
+            PlayerPrefs.SetInt(name + "Score", score);
             DisplayScore(score);
         }
     }
@@ -227,7 +228,7 @@ public class Player : MonoBehaviour
                     }
                     else
                     {
-                        DisplayTip(name + "Foul! Rolling double six three times " + "\n"
+                        DisplayTip(name + " Foul! Rolling double six three times " + "\n"
                             + "not allowed. You loose your turn");
                         doubleSixCounter = 0;
                         doubleSixRolled = false;
