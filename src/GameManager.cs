@@ -989,8 +989,7 @@ public class GameManager : MonoBehaviour
             string[] ps = pData.Split(',');
             if (ps.Length == players + 1)              //one entry per player, then the theme
             {
-                if ((Inst.LocalPlayerName == string.Empty)
-                    && !Inst.ut.IsValidTheme(ps[players]))
+                if (!Inst.ut.IsValidTheme(ps[players]))
                 {
                     if (!Inst.MPGameOn)
                     {

@@ -213,6 +213,7 @@ public class Player : MonoBehaviour
                 //target dice alive and has value
                 CancelInvoke("CheckAndRollAgain");
 
+                bool foul = false;
                 if (firstDieValue == 6 && secondDieValue == 6)
                 {
                     ++doubleSixCounter;
@@ -234,6 +235,7 @@ public class Player : MonoBehaviour
                         doubleSixRolled = false;
                         StartCoroutine("WaitAndEnd", 2f);
                         movePawn = false;
+                        foul = true;
                     }
                 }
                 else
@@ -252,7 +254,7 @@ public class Player : MonoBehaviour
                 }
 
                 //no dice rolled again unless legal moves are not avalable 
-                if (LegalMovesExist())
+                if (!foul && LegalMovesExist())
                 {
                     movePawn = true;
                     //store values for possible resume

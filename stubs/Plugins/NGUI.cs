@@ -40,18 +40,12 @@ public class UICheckbox : MonoBehaviour
     public bool startsChecked;
 
     bool mChecked;
-    bool mStarted;
 
     public bool isChecked
     {
         get { return mChecked; }
         set
         {
-            // Before Start a value set by script becomes the starting state, so Start keeps it.
-            if (!mStarted)
-            {
-                startsChecked = value;
-            }
             if (mChecked == value)
             {
                 return;
@@ -64,7 +58,6 @@ public class UICheckbox : MonoBehaviour
     void Start()
     {
         isChecked = startsChecked;
-        mStarted = true;
     }
 
     void OnClick()

@@ -62,12 +62,12 @@ namespace UnityEngine
         /// <summary>Destroys all not kept, builds the scene, then Awakes all; prints "scene: name".</summary>
         public static void LoadScene(string name)
         {
+            pendingLoad = null;
             if (!scenes.TryGetValue(name, out Action build))
             {
                 Print("error: Level '" + name + "' couldn't be loaded");
                 return;
             }
-            pendingLoad = null;
             Print("scene: " + name);
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keep && !go.prefab) Kill(go);

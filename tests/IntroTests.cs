@@ -1,0 +1,17 @@
+using UnityEngine;
+using Xunit;
+
+public class IntroTests : GameTest
+{
+    [Fact]
+    public void IntroBallLandsFlashGivesWayAndMenuSlidesIn()
+    {
+        Start();
+        Run("wait 10");
+
+        Assert.False(Find("BackDrop") == null);
+        Assert.Null(GameObject.Find("Flash"));
+        Assert.Equal(Find("UIMenu").transform.position, Find("MenuPanel").transform.position);
+        Assert.Contains("sound: ballBounce", Lines);
+    }
+}
