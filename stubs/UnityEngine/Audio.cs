@@ -21,25 +21,18 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        /// <summary>Kept for the host's scenes; nothing plays by itself here.</summary>
-        public bool playOnAwake = true;
-        [System.NonSerialized] bool playing;
 
         /// <summary>Prints "sound: &lt;clip&gt;" unless AudioListener.pause.</summary>
         public void Play()
         {
             if (clip == null || AudioListener.pause) return;
-            playing = true;
             Engine.Print("sound: " + clip.name);
         }
 
         public void Stop()
         {
             if (clip != null) Engine.Print("sound stopped: " + clip.name);
-            playing = false;
         }
-
-        public bool isPlaying { get { return playing; } }
     }
 
     public class AudioListener : Behaviour

@@ -236,7 +236,6 @@ namespace UnityEngine
         public Vector3 angularVelocity { get { return w; } set { w = value; Wake(); } }
 
         public bool IsSleeping() { return sleeping; }
-        public void WakeUp() { Wake(); }
         public void Sleep() { v = Vector3.zero; w = Vector3.zero; sleeping = true; }
 
         /// <summary>Force: F * dt / mass at the next step; Impulse: F / mass now. Ignored on an inactive object.</summary>

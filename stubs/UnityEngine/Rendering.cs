@@ -4,15 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>A perspective (or orthographic) camera looking along its transform's forward (+z local).</summary>
+    /// <summary>A perspective camera looking along its transform's forward (+z local).</summary>
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public float orthographicSize = 5f;
-        public bool orthographic;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
@@ -40,7 +36,7 @@ namespace UnityEngine
             get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; }
         }
 
-        float HalfHeight { get { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+        float HalfHeight { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
         /// <summary>Pixels from the bottom left of the screen; z = distance along the view direction.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -48,14 +44,8 @@ namespace UnityEngine
             Transform t = transform;
             Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
             float hh = HalfHeight, hw = hh * aspect;
-            float nx, ny;
-            if (orthographic) { nx = local.x / hw; ny = local.y / hh; }
-            else
-            {
-                float z = local.z == 0f ? 1e-6f : local.z;
-                nx = local.x / (z * hw);
-                ny = local.y / (z * hh);
-            }
+            float z = local.z == 0f ? 1e-6f : local.z;
+            float nx = local.x / (z * hw), ny = local.y / (z * hh);
             Rect p = pixelRect;
             return new Vector3(p.x + (nx + 1f) * 0.5f * p.width, p.y + (ny + 1f) * 0.5f * p.height, local.z);
         }
@@ -68,8 +58,6 @@ namespace UnityEngine
             float nx = (position.x - p.x) / p.width * 2f - 1f;
             float ny = (position.y - p.y) / p.height * 2f - 1f;
             float hh = HalfHeight, hw = hh * aspect;
-            if (orthographic)
-                return new Ray(t.position + t.rotation * new Vector3(nx * hw, ny * hh, 0f), t.rotation * Vector3.forward);
             return new Ray(t.position, t.rotation * new Vector3(nx * hw, ny * hh, 1f));
         }
     }
@@ -139,8 +127,6 @@ namespace UnityEngine
         [System.NonSerialized] bool own;
 
         public bool enabled { get { return on; } set { on = value; } }
-
-        public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
 
         public Material material
         {
