@@ -60,8 +60,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string method;
-        internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal bool done;
         internal int waitFrame;
         internal double waitUntil = double.NegativeInfinity;
@@ -73,33 +72,25 @@ namespace UnityEngine
             waitFor = null;
             waitUntil = double.NegativeInfinity;
             waitFrame = 0;
-            while (!done)
+            if (done) return;
+            try
             {
-                IEnumerator top = stack.Peek();
-                bool moved;
-                try
+                if (!routine.MoveNext())
                 {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Engine.PrintException(e);
                     done = true;
                     return;
                 }
-                if (!moved)
-                {
-                    stack.Pop();
-                    if (stack.Count == 0) done = true;
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                if (y is Coroutine c) { if (!c.done) { waitFor = c; return; } waitFrame = Engine.frameCount + 1; return; }
-                if (y is WaitForSeconds w) { waitUntil = Time.timeD + w.seconds; return; }
-                waitFrame = Engine.frameCount + 1;
+            }
+            catch (Exception e)
+            {
+                Engine.PrintException(e);
+                done = true;
                 return;
             }
+            object y = routine.Current;
+            if (y is Coroutine c && !c.done) { waitFor = c; return; }
+            if (y is WaitForSeconds w) { waitUntil = Time.timeD + w.seconds; return; }
+            waitFrame = Engine.frameCount + 1;
         }
 
         internal bool Due
@@ -118,7 +109,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         /// <summary>Runs the routine to its first yield at once; the engine resumes it each frame.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -141,10 +132,10 @@ namespace UnityEngine
                 Engine.PrintException(e.InnerException ?? e);
                 return null;
             }
-            return Run(routine, methodName);
+            return Run(routine);
         }
 
-        Coroutine Run(IEnumerator routine, string methodName)
+        Coroutine Run(IEnumerator routine)
         {
             if (routine == null) return null;
             if (!gameObject.activeInHierarchy)
@@ -152,17 +143,10 @@ namespace UnityEngine
                 Engine.Print("error: Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = this, method = methodName };
-            co.stack.Push(routine);
+            Coroutine co = new Coroutine { owner = this, routine = routine };
             co.Step();
             if (!co.done) Engine.coroutines.Add(co);
             return co;
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in Engine.coroutines)
-                if (co.owner == this && co.method == methodName) co.done = true;
         }
 
         /// <summary>Calls the method after time seconds of scaled time.</summary>
