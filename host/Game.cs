@@ -114,7 +114,7 @@ public static class Game
         return go;
     }
 
-    // NGUI sends OnClick to the touched widget's object; a widget whose collider is off is not touched
+    // NGUI sends OnClick to the touched widget's object from within a frame; a widget whose collider is off is not touched
     static void Click(string name)
     {
         GameObject go = Active(name);
@@ -127,8 +127,7 @@ public static class Game
             Engine.Print("error: " + name + " cannot be touched (its collider is off)");
             return;
         }
-        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Engine.RunFrame();
+        Engine.RunFrame(() => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver));
     }
 
     static void Type(string name, string text)

@@ -76,8 +76,7 @@ public class CompPlayer : Player
 
     /// <summary>
     /// Moves the first alive pawn that one die lands on a block held by another colour. Die 1 is
-    /// tried first. Die 2 is considered for a pawn only when die 1 gives that pawn no valid path.
-    /// The spent die is zeroed.
+    /// tried first, then die 2. The spent die is zeroed.
     /// </summary>
     bool CanCaptureOpponant()
     {
@@ -113,7 +112,7 @@ public class CompPlayer : Player
                 }
             }
             // scenario where opponant is reachable with die2
-            else if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
             {
                 occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor != occupantColor)
@@ -201,7 +200,7 @@ public class CompPlayer : Player
                     return true;
                 }
             }
-            else if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
             {
                 occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor == occupantColor)

@@ -1003,8 +1003,9 @@ public class GameManager : MonoBehaviour
                     return;
                 }
                 Inst.LevelToPlay = ps[players];
-                // Entries are added to humanPlayers as they are read. One entry with a missing or
-                // invalid colour aborts the load, but the earlier entries stay registered.
+                // Entries are added to humanPlayers as they are read, starting from no players. One
+                // entry with a missing or invalid colour aborts the load.
+                Inst.ClearAllPlayers();
                 for (int i = 0; i < players; i ++)
                 {
                     string[] indPis = ps[i].Split(';');

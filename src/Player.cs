@@ -192,6 +192,9 @@ public class Player : MonoBehaviour
     {
         UIController.UIC.UpdateDiceValues(ut.GetColorInString(myColor), 
                                             firstSelect, firstDieValue, secondDieValue);
+        //the dice in hand, for a possible resume
+        PlayerPrefs.SetInt("DieValueOne", firstDieValue);
+        PlayerPrefs.SetInt("DieValueTwo", secondDieValue);
     }
 
     protected void SetDieValueTileLocation(string clr)

@@ -26,15 +26,15 @@ public class ShowTips : MonoBehaviour {
 		
 		if (show) {
 			lblScript.text = message;
-			// Each show starts its own timer, so an earlier timer can clear a newer tip early.
-			StartCoroutine(HideTip());
+			// Each show starts its own timer, which clears only its own tip.
+			StartCoroutine(HideTip(message));
 		} else
 			lblScript.text = string.Empty;
 	}
 	
-	private IEnumerator HideTip() {
+	private IEnumerator HideTip(string message) {
 		yield return new WaitForSeconds(10);
-		if (lblScript.text != string.Empty)
+		if (lblScript.text == message)
 			lblScript.text = string.Empty;
 	}
 }

@@ -86,7 +86,7 @@ public class BoardTests : GameTest
     [Fact]
     public void ComputerCapturesBeforeEnteringAndBlocksBeforeMoving()
     {
-        // a six takes the hunter onto the prey (Blue's 34 is Green's 8), a three the blocker onto GreenPawn3
+        // die two's six takes the hunter onto the prey (Blue's 34 is Green's 8), die one's three the blocker onto GreenPawn3
         GameObject camera = Board();
         Pawn hunter = Place("GreenPawn1", 2);
         Pawn prey = Place("BluePawn1", 34);
@@ -95,8 +95,8 @@ public class BoardTests : GameTest
         Run("wait 3");
         LevelController.LM.localPlayerTurn = true;
         LevelController.LM.DecideTurn();
-        // Random seed 1 at the computer's roll gives six and three
-        Random.seed = 1;
+        // Random seed 21 at the computer's roll gives three and six
+        Random.seed = 21;
         camera.SetActive(true);
         Run("wait 7.5");
 

@@ -44,13 +44,12 @@ public class InGameTests : GameTest
         Assert.Equal("Pause", Sprite("InGamePausAndPlayButton/Background"));
     }
 
-    // seed 1: Ada (Blue) plays Alpha Green; she rolls 6 and 5, enters BluePawn1 and moves it 5 (score 30),
-    // and after the computer's turn rolls 2 and 4, then quits
+    // seed 1: Ada (Blue) plays Alpha Green; she rolls 6 and 5, enters BluePawn1 with the six (score 20), then quits
     [Fact]
     public void ResumeRestoresPlayersTurnDiceScoresAndPawns()
     {
         StartSinglePlayer("Ada", "Blue");
-        Run("wait 5", "tap", "wait 5", "tap BluePawn1", "wait 2", "tap BluePawn1", "wait 12", "tap", "wait 5", "quit");
+        Run("wait 5", "tap", "wait 5", "tap BluePawn1", "wait 2", "quit");
 
         Start(1);
         Run("wait 3");
@@ -61,10 +60,10 @@ public class InGameTests : GameTest
         Assert.Equal("LivingRoom", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("Alpha Green"));
         Assert.Equal("Ada turn", Label("LblBluPlayerTurn"));
-        Assert.Equal("Score: 30", Label("LblBluPlayerScore"));
-        Assert.Equal("Two", Sprite("BlueDieValueOne"));
-        Assert.Equal("Four", Sprite("BlueDieValueTwo"));
-        Assert.Equal(5, PawnOf("BluePawn1").CurrentBlockIndex);
+        Assert.Equal("Score: 20", Label("LblBluPlayerScore"));
+        Assert.Equal("Zero", Sprite("BlueDieValueOne"));
+        Assert.Equal("Five", Sprite("BlueDieValueTwo"));
+        Assert.Equal(0, PawnOf("BluePawn1").CurrentBlockIndex);
         Assert.Equal(Pawn.pawnState.alive, PawnOf("BluePawn1").MyState);
         Assert.Equal(-1, PawnOf("BluePawn2").CurrentBlockIndex);
     }

@@ -79,7 +79,9 @@ public class InternetTests : GameTest
     [Fact]
     public void InviteDataJoinsTheTwoPlayerFormAndBadDataGoesToStoneWall()
     {
-        Join("2", "Ada;Red,Bob;Yellow,CoffeeShop", 1.5f);
+        // a failed invite leaves none of its players to the next
+        Join("2", "Cy;Green,Bob;Pink,LivingRoom", 1.5f);
+        Run("invite 2 Ada;Red,Bob;Yellow,CoffeeShop", "wait 1.5");
         Assert.Equal("CoffeeShop", Application.loadedLevelName);
         Assert.Equal(GameState.internetTwoPlayer, GameManager.Inst.State);
         Assert.Equal(Color.red, GameManager.Inst.LocalPlayerColor);

@@ -98,7 +98,7 @@ public class PlayTests : GameTest
         Assert.NotEqual("Zero", Sprite("BlueDieValueOne"));
     }
 
-    List<string> LocalTurns(int seed, params string[] players)
+    void StartLocal(int seed, params string[] players)
     {
         Start(seed);
         Run("wait 10", "click MultiPlayerButton", "wait 3");
@@ -109,6 +109,11 @@ public class PlayTests : GameTest
             Run("type MultiPlayerPanel/NameInput " + nameTeam[0], "select TeamPopup Player: " + nameTeam[1], "click AddPlayerButton");
         }
         Run("click MultiPlayerPlayButton", "wait 4");
+    }
+
+    List<string> LocalTurns(int seed, params string[] players)
+    {
+        StartLocal(seed, players);
         List<string> turns = new List<string> { LevelController.LM.CurrentPlayer };
         for (int i = 0; i < 4; i++)
         {
@@ -133,16 +138,16 @@ public class PlayTests : GameTest
         PlayerPrefs.SetInt("TopScore", 100);
         PlayerPrefs.SetString("TopScorer", "Bo");
         PlayerPrefs.Save();
-        // seed 1: six and five; three pawns are put home and the last on block 52
-        StartSinglePlayer("Ada", "Blue");
-        Run("wait 3", "tap", "wait 3");
+        // seed 2: Bo rolls no six, then Ada one and five; three of hers are put home and the last on block 52
+        StartLocal(2, "Ada Blue", "Bo Green");
+        Run("tap", "wait 5");
         for (int i = 1; i <= 4; i++)
         {
             Pawn pawn = PawnOf("BluePawn" + i);
             pawn.Begin();
             pawn.Move(i < 4 ? 57 : 52);
         }
-        Run("wait 3.5", "click BlueDiceTwoButton", "tap BluePawn4", "wait 2");
+        Run("tap", "wait 6.5", "click BlueDiceTwoButton", "tap BluePawn4", "wait 2");
 
         Assert.Null(GameObject.Find("UIRoot/Score"));
         Assert.Equal("Ada: WINS", Label("ResultPanel/WinnerName"));
@@ -154,6 +159,7 @@ public class PlayTests : GameTest
 
         GameManager finished = GameManager.Inst;
         Run("click ResultPlayAgainButton", "wait 1");
+        Assert.DoesNotContain(Lines, line => line.StartsWith("error:"));
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.NotSame(finished, GameManager.Inst);
         Assert.Empty(GameManager.Inst.GetHumanPlayers());
@@ -179,7 +185,10 @@ public class PlayTests : GameTest
 
         Run("wait 0.2", "tap BluePawn1", "wait 4");
         Tip("Choose Next Move");
-        Run("wait 1.5");
+        // a newer tip outlives the older tip's timer, then clears after its own 10 s (5 at double speed)
+        Run("tap GreenPawn1", "wait 1.5");
+        Tip("Choose your own pawn");
+        Run("wait 4");
         Tip(string.Empty);
 
         Run("tap BluePawn1", "wait 8");

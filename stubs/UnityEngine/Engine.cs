@@ -90,8 +90,9 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name) { pendingLoad = name; }
 
-        /// <summary>One frame: Start, FixedUpdate, physics, Update, coroutines and invokes, LateUpdate, destroys, a load.</summary>
-        public static void RunFrame()
+        /// <summary>One frame: Start, FixedUpdate, physics, the host's input (as NGUI sends it from Update), Update,
+        /// coroutines and invokes, LateUpdate, destroys, a load.</summary>
+        public static void RunFrame(Action input = null)
         {
             if (inFrame) return;
             inFrame = true;
@@ -107,6 +108,7 @@ namespace UnityEngine
                     Broadcast("FixedUpdate");
                     Physics.Simulate(Time.deltaTime);
                 }
+                input?.Invoke();
                 Broadcast("Update");
                 RunCoroutines();
                 RunInvokes();
@@ -262,11 +264,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroy(obj, t): at the end of the frame once t seconds (scaled) have passed; at once outside a frame.</summary>
+        /// <summary>Destroy(obj, t): at the end of the frame once t seconds (scaled) have passed.</summary>
         internal static void RequestDestroy(Object obj, float t)
         {
-            if (!inFrame && t <= 0f) DestroyNow(obj);
-            else destroys.Add(new KeyValuePair<Object, double>(obj, Time.timeD + t));
+            destroys.Add(new KeyValuePair<Object, double>(obj, Time.timeD + t));
         }
 
         static void RunDestroys()
@@ -277,7 +278,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, double> d in now) DestroyNow(d.Key);
         }
 
-        internal static void DestroyNow(Object obj)
+        static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
             if (obj is GameObject go) Kill(go);
