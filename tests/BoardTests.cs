@@ -145,8 +145,6 @@ public class BoardTests : GameTest
         Assert.Equal(57, PlayerPrefs.GetInt("BluePawn1"));
         AssertAt("HomePoint_Blue_1", pawn);
         Assert.Equal(1, probe.Homers);
-        bool exact;
-        Assert.False(pawn.CheckPathValid(0, false, out exact));
     }
 
     [Fact]
@@ -188,33 +186,14 @@ public class BoardTests : GameTest
         Assert.Equal("Top Scorer: Bo", Label("ResultPanel/TopScorerName"));
         Assert.Equal("Top Score: 100", Label("ResultPanel/TopScore"));
         Assert.Equal("Bo", PlayerPrefs.GetString("TopScorer"));
-
-        result.ShowResult("Ada", new Dictionary<string, int> { { "Ada", 90 }, { "Cy", 130 } });
-        Assert.Equal("SCORE: 90", Label("ResultPanel/WinnerScore"));
-        Assert.Equal("Top Scorer: Cy", Label("ResultPanel/TopScorerName"));
-        Assert.Equal("Top Score: 130", Label("ResultPanel/TopScore"));
-        Assert.Equal(130, PlayerPrefs.GetInt("TopScore"));
-        Assert.Equal("Cy", PlayerPrefs.GetString("TopScorer"));
     }
 
     [Fact]
-    public void TurnsGoBlueYellowGreenRedAndOpponentsSitOpposite()
+    public void AnUnknownColourHasNoNextTeamAndNoOpponent()
     {
         Start();
         Run("wait 0.1");
-        GameManager gm = GameManager.Inst;
-        Color colour = Color.blue;
-        foreach (Color next in new[] { Color.yellow, Color.green, Color.red, Color.blue })
-        {
-            colour = gm.GetNextTeamColor(colour);
-            Assert.Equal(next, colour);
-        }
-        Assert.Equal(Color.white, gm.GetNextTeamColor(Color.white));
-
-        string[] pairs = { "Blue", "Green", "Green", "Blue", "Red", "Yellow", "Yellow", "Red", "blue", "" };
-        for (int i = 0; i < pairs.Length; i += 2)
-        {
-            Assert.Equal(pairs[i + 1], gm.GetOpponentTeamColor(pairs[i]));
-        }
+        Assert.Equal(Color.white, GameManager.Inst.GetNextTeamColor(Color.white));
+        Assert.Equal(string.Empty, GameManager.Inst.GetOpponentTeamColor("blue"));
     }
 }

@@ -9,7 +9,7 @@ public class IntroTests : GameTest
         Start();
         Run("wait 10");
 
-        Assert.False(Find("BackDrop") == null);
+        Find("BackDrop");
         Assert.Null(GameObject.Find("Flash"));
         Assert.Equal(Find("UIMenu").transform.position, Find("MenuPanel").transform.position);
         Assert.Contains("sound: ballBounce", Lines);

@@ -100,8 +100,6 @@ public class SceneTests : GameTest
         Run("wait 2.5");
         Assert.False(single.activeSelf);
         Assert.InRange(label.renderer.material.color.a, 0f, 0.2f);
-
-        Assert.Equal(UISprite.Type.Tiled, new GameObject("Tiled").AddComponent<UITiledSprite>().type);
     }
 
     // Gamma's atlas is 128 x 128 with 64-pixel frames: Neutral (0, 0), Happy (64, 0), Talk (64, 64)

@@ -1,21 +1,13 @@
-// Stand-in for the online match service that carried internet games: records what the game sends.
-using System.Collections.Generic;
+// Stand-in for the online match service that carried internet games: prints what the game sends.
 using UnityEngine;
 
 public static class MatchService
 {
     /// <summary>
-    /// Every message sent, as "<method> <message>", oldest first.
-    /// </summary>
-    public static List<string> Sent = new List<string>();
-
-    /// <summary>
-    /// Sends message to the peers' receiver method: records it and prints "sent: <method> <message>".
+    /// Sends message to the peers' receiver method: prints "sent: <method> <message>".
     /// </summary>
     public static void Send(string method, string message)
     {
-        string line = method + " " + message;
-        Sent.Add(line);
-        Engine.Print("sent: " + line);
+        Engine.Print("sent: " + method + " " + message);
     }
 }

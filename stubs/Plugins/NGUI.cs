@@ -15,7 +15,7 @@ public class UILabel : MonoBehaviour
 /// </summary>
 public class UISprite : MonoBehaviour
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
+    public enum Type { Simple, Tiled }
 
     public string spriteName;
     public Color color = Color.white;
@@ -26,10 +26,7 @@ public class UISprite : MonoBehaviour
 /// <summary>
 /// A sprite drawn in nine slices.
 /// </summary>
-public class UISlicedSprite : UISprite
-{
-    public override Type type { get { return Type.Sliced; } }
-}
+public class UISlicedSprite : UISprite { }
 
 /// <summary>
 /// A tick box. A change of isChecked sends OnActivate(bool) to its own object; a tap on the box

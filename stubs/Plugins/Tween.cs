@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Easing curves; only the ones the game uses.
 /// </summary>
-public enum EaseType { linear, easeInSine, easeInExpo }
+public enum EaseType { easeInSine, easeInExpo }
 
 public static class Tween
 {
@@ -42,15 +42,9 @@ public static class Tween
 
     internal static float Ease(EaseType ease, float t)
     {
-        switch (ease)
-        {
-            case EaseType.easeInSine:
-                return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
-            case EaseType.easeInExpo:
-                return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
-            default:
-                return t;
-        }
+        if (ease == EaseType.easeInSine)
+            return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
+        return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
     }
 
     /// <summary>

@@ -69,10 +69,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319
+        Escape = 27
     }
 
     /// <summary>Input as the host sets it through Engine.SetMouse / SetAcceleration / SetKey.</summary>
@@ -189,13 +186,11 @@ namespace UnityEngine
     /// <summary>Loads Resources/&lt;path&gt;.png (a Texture2D sized from its header) or .json/.txt (a TextAsset) beside the program.</summary>
     public static class Resources
     {
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            bool wantsTexture = typeof(Texture).IsAssignableFrom(systemTypeInstance) || systemTypeInstance == typeof(Object);
-            bool wantsText = typeof(TextAsset).IsAssignableFrom(systemTypeInstance) || systemTypeInstance == typeof(Object);
+            bool wantsTexture = typeof(Texture).IsAssignableFrom(systemTypeInstance);
+            bool wantsText = typeof(TextAsset).IsAssignableFrom(systemTypeInstance);
             if (wantsTexture && File.Exists(basePath + ".png"))
             {
                 byte[] head = new byte[24];

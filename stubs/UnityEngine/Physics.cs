@@ -41,7 +41,6 @@ namespace UnityEngine
                 float[] cen, half;
                 c.Box(out cen, out half);
                 float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
-                int axis = 0;
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
                 {
@@ -49,14 +48,12 @@ namespace UnityEngine
                     if (Math.Abs(d[k]) < 1e-9f) { miss = o[k] < lo || o[k] > hi; continue; }
                     float t1 = (lo - o[k]) / d[k], t2 = (hi - o[k]) / d[k];
                     if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-                    if (t1 > tIn) { tIn = t1; axis = k; }
+                    if (t1 > tIn) tIn = t1;
                     if (t2 < tOut) tOut = t2;
                     miss = tIn > tOut;
                 }
                 if (miss || tIn < 0f || tIn > distance || (found && tIn >= hitInfo.distance)) continue;
-                float[] n = new float[3];
-                n[axis] = d[axis] > 0f ? -1f : 1f;
-                hitInfo = new RaycastHit { point = ray.GetPoint(tIn), normal = V(n), distance = tIn, collider = c };
+                hitInfo = new RaycastHit { point = ray.GetPoint(tIn), distance = tIn, collider = c };
                 found = true;
             }
             return found;
@@ -233,7 +230,6 @@ namespace UnityEngine
         Vector3 force, torque;
 
         public Vector3 velocity { get { return v; } set { v = value; Wake(); } }
-        public Vector3 angularVelocity { get { return w; } set { w = value; Wake(); } }
 
         public bool IsSleeping() { return sleeping; }
         public void Sleep() { v = Vector3.zero; w = Vector3.zero; sleeping = true; }
@@ -347,7 +343,6 @@ namespace UnityEngine
 
         public Collider collider { get; private set; }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Transform transform { get { return collider.transform; } }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Vector3 relativeVelocity { get; private set; }
         public ContactPoint[] contacts { get; private set; }
@@ -356,10 +351,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public Transform transform
         {
             get

@@ -65,8 +65,8 @@ namespace UnityEngine
     public class Texture : Object
     {
         internal int w, h;
-        public virtual int width { get { return w; } set { w = value; } }
-        public virtual int height { get { return h; } set { h = value; } }
+        public virtual int width { get { return w; } }
+        public virtual int height { get { return h; } }
     }
 
     public class Texture2D : Texture
@@ -110,12 +110,12 @@ namespace UnityEngine
         public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
         public Vector2 GetTextureScale(string propertyName)
         {
-            return scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one;
+            return scales.TryGetValue(propertyName, out Vector2 v) ? v : new Vector2(1f, 1f);
         }
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
         public Vector2 GetTextureOffset(string propertyName)
         {
-            return offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero;
+            return offsets.TryGetValue(propertyName, out Vector2 v) ? v : new Vector2(0f, 0f);
         }
     }
 
@@ -126,7 +126,7 @@ namespace UnityEngine
         Material shared;
         [System.NonSerialized] bool own;
 
-        public bool enabled { get { return on; } set { on = value; } }
+        public bool enabled { set { on = value; } }
 
         public Material material
         {
@@ -139,7 +139,6 @@ namespace UnityEngine
                 }
                 return shared;
             }
-            set { shared = value; own = true; }
         }
     }
 
@@ -155,11 +154,10 @@ namespace UnityEngine
         public Material material
         {
             get { return mat ?? (mat = new Material()); }
-            set { mat = value; }
         }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperRight }
 
     public class TextMesh : Component
     {
