@@ -260,9 +260,6 @@ public class Player : MonoBehaviour
                 if (!foul && LegalMovesExist())
                 {
                     movePawn = true;
-                    //store values for possible resume
-                    PlayerPrefs.SetInt("DieValueOne", firstDieValue);
-                    PlayerPrefs.SetInt("DieValueTwo", secondDieValue);
                 }
                 else //release the turn to continue play
                     StartCoroutine("WaitAndEnd", 2f);
