@@ -9,6 +9,7 @@ public class BallBounce : MonoBehaviour
     private bool firstVelocity = false;
     private Vector3 savedVelocity;
     private GameObject goUI;
+    private bool menuLoading = false;
 
     private Utility ut;
 
@@ -102,11 +103,17 @@ public class BallBounce : MonoBehaviour
 	}
 
     /// <summary>
-    /// Runs on every physics step while the ball touches something, fading it out and starting
-    /// LoadMenu each time.
+    /// Runs on every physics step while the ball touches something; only the first fades it out and
+    /// starts LoadMenu.
     /// </summary>
     void OnCollisionStay(Collision col)
     {
+        if (menuLoading)
+        {
+            return;
+        }
+        menuLoading = true;
+
         Color c = new Color(0, 0, 0, 0);
         gameObject.ColorTo(c, 2, .1f);
 

@@ -20,7 +20,7 @@ public class Flash : MonoBehaviour
     public void HideFlash()
     {
         Color fadeToColor = new Color(0f, 0f, 0f, 0f);
-        // Fades to transparent black over 2 s after a 0.1 s delay; Hide waits the same 2 s so the
+        // Fades to transparent black over 2 s after a 0.1 s delay; Hide waits those 2.1 s so the
         // backdrop appears only once the fade ends.
         gameObject.ColorTo(fadeToColor, 2f, 0.1f);
 
@@ -29,7 +29,7 @@ public class Flash : MonoBehaviour
 
     IEnumerator Hide()
     {
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2.1f);
 
         if (g != null)
         {

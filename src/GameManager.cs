@@ -190,7 +190,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        if (inst != null)
+        if (inst != null && inst != this)
         {
             Debug.LogError("Cannot have two instances of GameManager singleton. Self destruction in 3...");
             Destroy(this);
@@ -876,7 +876,8 @@ public class GameManager : MonoBehaviour
 
     private void AssignTeamToOpponentPlayers()
     {
-        int total = 0;
+        // opponents: one in a two-player game, three in a four-player game
+        int total = (state == GameState.internetTwoPlayer) ? 1 : 3;
         if (total == 1)
         {
             AddOpponentPlayer(localPlayerColor);

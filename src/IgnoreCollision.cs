@@ -13,7 +13,7 @@ public class IgnoreCollision : MonoBehaviour {
 		{
 						Collider itemCollider = item.collider;
 						// Skips objects without a collider, as well as its own collider.
-						if(collider && itemCollider != collider)
+						if(collider && itemCollider && itemCollider != collider)
 								Physics.IgnoreCollision(collider, itemCollider);
 		}
 	}

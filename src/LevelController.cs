@@ -113,7 +113,7 @@ public class LevelController : MonoBehaviour
 	// Use this for initialization
 	void Awake () 
 	{
-		if(lm != null)
+		if(lm != null && lm != this)
 		{
 			Debug.LogError("Cannot have two instances of LevelController singleton. Self destruction in 3...");
 			// Removes only this component, not its GameObject.
@@ -209,7 +209,10 @@ public class LevelController : MonoBehaviour
 
 		yield return new WaitForSeconds(6.0f);
 
-		tr.SetActive(false);
+		if(tr != null)
+		{
+			tr.SetActive(false);
+		}
 		
 		if(GM.State == GameState.local || GM.Host)
 		{

@@ -27,7 +27,7 @@ public class MenuSelection : MonoBehaviour
     {
         // Records this panel's name as the one on show before the move begins.
         GameManager.Inst.PanelInShow = name;
-        if (this.name == "SinglPlayerPanel")
+        if (this.name == "SinglePlayerPanel")
         {
             // This changes the stored destination itself, so later moves for this panel keep the
             // new y and z.

@@ -107,9 +107,10 @@ public class Player : MonoBehaviour
     {
         if (UIController.UIC != null)
         {
-            // ut is assigned only here in this file, but Display, UpdateDiceValues and
-            // ShowSelectDieValueTip also use it.
-            ut = ScriptableObject.CreateInstance(typeof(Utility)) as Utility;
+            // ut is created only here in this file, on the first call, but Display, UpdateDiceValues
+            // and ShowSelectDieValueTip also use it.
+            if (ut == null)
+                ut = ScriptableObject.CreateInstance(typeof(Utility)) as Utility;
             UIController.UIC.UpdateScore(ut.GetColorInString(myColor), playerscore);
         }
         else
@@ -269,8 +270,8 @@ public class Player : MonoBehaviour
                     //ten secs tip
                     showSelectDieValueTip = false;
 
-                    if (GameManager.Inst.Resumed_Game) return;
-                    StartCoroutine(ShowSelectDieValueTip());
+                    if (!GameManager.Inst.Resumed_Game)
+                        StartCoroutine(ShowSelectDieValueTip());
                 }
 
                 // Cleared only after a full read, so LateUpdate stops polling until the next roll.

@@ -12,9 +12,8 @@ public class Reflect : MonoBehaviour {
         {
             // assume there is only one point of contact
             ContactPoint cp = other.contacts[0];
-            // The force is the contact point's world position times 50. For example, a contact at
-            // (1,0,2) gives a force of (50,0,100).
-            other.rigidbody.AddForce(50 * cp.point);
+            // The force is 50 along the contact normal, away from this surface.
+            other.rigidbody.AddForce(-50 * cp.normal);
         }
     }
 }

@@ -45,6 +45,9 @@ public class ShowInGameMenu : MonoBehaviour {
 	
 	private IEnumerator SetInGameMenuTouch() {
 		yield return new WaitForSeconds(.5f);
+		// A tap that showed the menu again meanwhile keeps it open.
+		if (show)
+			yield break;
 		
 		if (swipe != null)
 			ut.PlayAudioClip(swipe, Vector3.zero, 2f);

@@ -32,8 +32,8 @@ public class UIController : MonoBehaviour {
 	void Awake()
 	{
 		// A second copy removes only this component, not its GameObject, and the first instance
-		// stays the singleton.
-		if(uic != null)
+		// stays the singleton. The first may already be cached here by an earlier read of UIC.
+		if(uic != null && uic != this)
 		{
 			Debug.LogError("Cannot have two instances of UIController singleton. Self destruction in 3...");
 			Destroy(this);

@@ -51,7 +51,7 @@ public class InGameTests : GameTest
         StartSinglePlayer("Ada", "Blue");
         Run("wait 5", "tap", "wait 5", "tap BluePawn1", "wait 2", "quit");
 
-        Start(1);
+        Start(5);
         Run("wait 3");
         Assert.Equal(Find("UIMenu").transform.position, Find("ResumePanel").transform.position);
         Assert.Equal(4f, Find("BouncingBall").transform.position.y);
@@ -66,6 +66,10 @@ public class InGameTests : GameTest
         Assert.Equal(0, PawnOf("BluePawn1").CurrentBlockIndex);
         Assert.Equal(Pawn.pawnState.alive, PawnOf("BluePawn1").MyState);
         Assert.Equal(-1, PawnOf("BluePawn2").CurrentBlockIndex);
+
+        // resumed with seed 5: Ada spends the five, and after Alpha Green's turn rolls a double six, worth 50 once
+        Run("click BlueDiceTwoButton", "tap BluePawn1", "wait 12", "tap", "wait 5");
+        Assert.Equal("Score: 80", Label("LblBluPlayerScore"));
     }
 
     [Fact]

@@ -7,7 +7,10 @@ public class IntroTests : GameTest
     public void IntroBallLandsFlashGivesWayAndMenuSlidesIn()
     {
         Start();
-        Run("wait 10");
+        // the menu's one-second slide starts once, so it is in place 6.7 s in
+        Run("wait 6.7");
+        Assert.Equal(Find("UIMenu").transform.position, Find("MenuPanel").transform.position);
+        Run("wait 3.3");
 
         Find("BackDrop");
         Assert.Null(GameObject.Find("Flash"));

@@ -41,7 +41,7 @@ public class SceneTests : GameTest
         blue.position = new Vector3(0.3f, 20f, 0f);
         blue.gameObject.AddComponent<Rigidbody>().useGravity = false;
 
-        // against a wall a die gets 50 x the contact point (upward here); other bodies do not
+        // a die is pushed away from the (north) wall it hits; other bodies are not
         GameObject die = Body("d6", new Vector3(0f, 3f, 12.6f));
         GameObject box = Body("box", new Vector3(0f, 3f, -12.6f));
 
@@ -55,8 +55,8 @@ public class SceneTests : GameTest
 
         Run("wait 3");
         Assert.Equal(new Vector3(0.3f, 20f, 0f), blue.position);
-        Assert.True(die.rigidbody.velocity.y > 0f);
-        Assert.Equal(0f, box.rigidbody.velocity.y);
+        Assert.True(die.rigidbody.velocity.z < 0f);
+        Assert.Equal(0f, box.rigidbody.velocity.z);
         Assert.Equal(1.25f, falling.transform.position.y, 2);
         Assert.Equal("Ada wins", display.GetComponent<TextMesh>().text);
         Assert.Equal(new Vector3(11.5f, 0f, 9.25f), display.transform.position);
@@ -72,7 +72,7 @@ public class SceneTests : GameTest
     public void MenuSelectionMovesAndFadesPanelsAndTiledSpritesAreTiled()
     {
         Start(1);
-        GameObject single = new GameObject("SinglPlayerPanel");
+        GameObject single = new GameObject("SinglePlayerPanel");
         single.AddComponent<MeshRenderer>();
         single.transform.position = new Vector3(1f, 2f, 3f);
         GameObject label = new GameObject("Label");
