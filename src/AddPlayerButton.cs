@@ -318,9 +318,9 @@ public class AddPlayerButton : MonoBehaviour
             return;
         }
 
-        UIPopupList popUploComponent = teamPopup.GetComponent<UIPopupList>();
-        popUploComponent.items = list;
-        popUploComponent.selection = list[0];
+        UIPopupList popUpComponent = teamPopup.GetComponent<UIPopupList>();
+        popUpComponent.items = list;
+        popUpComponent.selection = list[0];
     }
     
     
@@ -358,11 +358,11 @@ public class AddPlayerButton : MonoBehaviour
         // if to two player is selected then the new list will have a high
         // probablity that it will no longer have the blue team
         newList.Clear();
-        UIPopupList popUploComponent = teamPopup.GetComponent<UIPopupList>();
-        popUploComponent.items = teamList;
+        UIPopupList popUpComponent = teamPopup.GetComponent<UIPopupList>();
+        popUpComponent.items = teamList;
         // teamList must hold at least one item here or this throws.
-        popUploComponent.selection = teamList[0];
-        selectedTeam = popUploComponent.selection;
+        popUpComponent.selection = teamList[0];
+        selectedTeam = popUpComponent.selection;
 
         //clear selected team List
         selectedTeamList.Clear();

@@ -48,7 +48,7 @@ public class CompPlayer : Player
 
             // Each check moves at most one pawn and spends one die. The next move waits until
             // pawnInMotion is cleared again; ChooseNextMove does that while legal moves remain.
-            if (CanCaptureOpponant())
+            if (CanCaptureOpponent())
             {
                 pawnInMotion = true;
                 return;
@@ -78,7 +78,7 @@ public class CompPlayer : Player
     /// Moves the first alive pawn that one die lands on a block held by another colour. Die 1 is
     /// tried first, then die 2. The spent die is zeroed.
     /// </summary>
-    bool CanCaptureOpponant()
+    bool CanCaptureOpponent()
     {
         foreach (GameObject p in pawns)
         {
@@ -92,8 +92,8 @@ public class CompPlayer : Player
             string pColor = ut.GetColorInString(myColor);
             string occupantColor;
 
-            // scenario where opponant is reachable with die1
-            if (pawn.CheckPathValid(firstDieValue, DoubleSixedRolled(), out temp))
+            // scenario where opponent is reachable with die1
+            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
             {
                 // ci plus the die is the landing block; a pawn on block 10 with a 4 lands on block
                 // 14. An empty OccupantColor means the block is free and is not treated as a
@@ -111,8 +111,8 @@ public class CompPlayer : Player
                     return true;
                 }
             }
-            // scenario where opponant is reachable with die2
-            if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
+            // scenario where opponent is reachable with die2
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
             {
                 occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor != occupantColor)
@@ -168,7 +168,7 @@ public class CompPlayer : Player
     }
 
     /// <summary>
-    /// Same search as CanCaptureOpponant, but the landing block must already hold this player's own
+    /// Same search as CanCaptureOpponent, but the landing block must already hold this player's own
     /// colour.
     /// </summary>
     bool CanBlock()
@@ -185,7 +185,7 @@ public class CompPlayer : Player
             string pColor = ut.GetColorInString(myColor);
             string occupantColor;
 
-            if (pawn.CheckPathValid(firstDieValue, DoubleSixedRolled(), out temp))
+            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
             {
                 occupantColor = (pawn.GetBlock(ci + firstDieValue)).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor == occupantColor)
@@ -200,7 +200,7 @@ public class CompPlayer : Player
                     return true;
                 }
             }
-            if (pawn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
             {
                 occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor == occupantColor)
@@ -230,7 +230,7 @@ public class CompPlayer : Player
             {
                 bool temp = false;
                 Pawn pn = p.GetComponent<Pawn>();
-                if (pn.CheckPathValid(firstDieValue, DoubleSixedRolled(), out temp))
+                if (pn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
                 {
                     if (p.GetComponent<Pawn>().Hidden)
                     {
@@ -242,7 +242,7 @@ public class CompPlayer : Player
                     UpdateDiceValues(false);
                     return true;
                 }
-                else if (pn.CheckPathValid(secondDieValue, DoubleSixedRolled(), out temp))
+                else if (pn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
                 {
                     if (p.GetComponent<Pawn>().Hidden)
                     {

@@ -21,7 +21,7 @@ public class GameManager : MonoBehaviour
     private bool resumeGame;
     private bool resumedGame;
     private bool multiPlayersDataAdded;
-    private bool isQuiting;
+    private bool isQuitting;
 
     private static GameManager inst = null;
 
@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
                                              m_levelOfDebug);
             AdvertisementHandler.EnableAds();
         }
-        isQuiting = false;
+        isQuitting = false;
         resumedGame = false;
         resumeGame = false;
         panelInShow = string.Empty;
@@ -330,7 +330,7 @@ public class GameManager : MonoBehaviour
 
     private void Quit()
     {
-        isQuiting = true;
+        isQuitting = true;
         Application.Quit();
     }
 
@@ -358,7 +358,7 @@ public class GameManager : MonoBehaviour
             Quit();
         }
         // After Quit, Application.Quit is called again on every frame.
-        if (isQuiting)
+        if (isQuitting)
         {
             Application.Quit();
         }

@@ -185,8 +185,8 @@ public class HumanPlayer:Player {
 			if(GameManager.Inst.State == GameState.internetTwoPlayer ||
 			   GameManager.Inst.State == GameState.internetFourPlayer)
 			{
-				bool isFirsSelected = true;
-				string msg = "dice,"+Player.firstDieValue+","+Player.secondDieValue+","+isFirsSelected+","+this.name;
+				bool isFirstSelected = true;
+				string msg = "dice,"+Player.firstDieValue+","+Player.secondDieValue+","+isFirstSelected+","+this.name;
 				GameManager.Inst.SendCurrentPlayerStateMessages(msg);
 			}
 		}
@@ -199,8 +199,8 @@ public class HumanPlayer:Player {
 			if(GameManager.Inst.State == GameState.internetTwoPlayer || 
 			   GameManager.Inst.State == GameState.internetFourPlayer)
 			{
-				bool isFirsSelected = false;
-				string msg = "dice,"+Player.firstDieValue+","+Player.secondDieValue+","+isFirsSelected+","+this.name;//the msg arg1 represents which number dice was selected from the two dies available on this player
+				bool isFirstSelected = false;
+				string msg = "dice,"+Player.firstDieValue+","+Player.secondDieValue+","+isFirstSelected+","+this.name;//the msg arg1 represents which number dice was selected from the two dies available on this player
 				GameManager.Inst.SendCurrentPlayerStateMessages(msg);
 			}
 		}
@@ -221,7 +221,7 @@ public class HumanPlayer:Player {
 	void HideDiceSelectionTip()
 	{
 		UIController.UIC.ShowSelectDieValue(ut.GetColorInString(myColor), false);
-		dicSelectionTipShowing = false;
+		diceSelectionTipShowing = false;
 	}
 
 	void HidePawnSelectionTip()
@@ -368,7 +368,7 @@ public class HumanPlayer:Player {
 
 								// Sends the network message before moving locally. Nothing is sent
 								// when the path check fails.
-								if(hit.transform.GetComponent<Pawn>().CheckPathValid(blocksToMove, DoubleSixedRolled(), out exactValueRequired))
+								if(hit.transform.GetComponent<Pawn>().CheckPathValid(blocksToMove, DoubleSixRolled(), out exactValueRequired))
 								{
 									string pawnName = hit.transform.name;
 
@@ -379,7 +379,7 @@ public class HumanPlayer:Player {
 										GameManager.Inst.SendCurrentPlayerStateMessages(message);
 									}
 
-									if(dicSelectionTipShowing)
+									if(diceSelectionTipShowing)
 									   HideDiceSelectionTip(); //hide it here in case user moves the pawn before selecting die value if no more moves remain
 
 									HideTip();
@@ -435,7 +435,7 @@ public class HumanPlayer:Player {
 		if(pawnSelectionTipShowing)
 			HidePawnSelectionTip();
 
-		if(dicSelectionTipShowing)
+		if(diceSelectionTipShowing)
 			HideDiceSelectionTip();
 	}
 

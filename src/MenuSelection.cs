@@ -74,18 +74,18 @@ public class MenuSelection : MonoBehaviour
     public void Hide()
     {        
         Color clr = new Color(0f, 0f, 0f, 0f);
-        StartCoroutine(HideGameObjectAndItsChilderen(clr));
+        StartCoroutine(HideGameObjectAndItsChildren(clr));
     }
 
-    IEnumerator HideGameObjectAndItsChilderen(Color clr)
+    IEnumerator HideGameObjectAndItsChildren(Color clr)
     {
         // hide parent
         gameObject.ColorTo(clr, 2, 0.2f);
-        // hide childeren
-        List<GameObject> allChilderen = GetAllChilderen(this.transform);
-        if (allChilderen.Count != 0)
+        // hide children
+        List<GameObject> allChildren = GetAllChildren(this.transform);
+        if (allChildren.Count != 0)
         {
-            foreach (GameObject go in allChilderen)
+            foreach (GameObject go in allChildren)
             {
                 go.ColorTo(clr, 2, 0.2f);
             }
@@ -100,13 +100,13 @@ public class MenuSelection : MonoBehaviour
     /// Depth-first: each child is followed by its own descendants. The starting transform is not
     /// included, and a leaf gives an empty list.
     /// </summary>
-    private List<GameObject> GetAllChilderen(Transform tr)
+    private List<GameObject> GetAllChildren(Transform tr)
     {
         List<GameObject> _ret = new List<GameObject>();
         foreach (Transform t in tr)
         {
             _ret.Add(t.gameObject);
-            _ret.AddRange(GetAllChilderen(t));
+            _ret.AddRange(GetAllChildren(t));
         }
         return _ret; 
     }

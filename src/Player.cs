@@ -41,7 +41,7 @@ public class Player : MonoBehaviour
     protected int turnCounter = 0;
     protected bool showSelectDieValueTip = false;
     protected bool pawnSelectionTipShowing = true;
-    protected bool dicSelectionTipShowing = true;
+    protected bool diceSelectionTipShowing = true;
 
     /// <summary>
     /// Gets or sets the score.
@@ -156,13 +156,13 @@ public class Player : MonoBehaviour
                 bool legalMove = false;
 
                 //checking for first roll value of dice
-                legalMove = p.GetComponent<Pawn>().CheckPathValid(firstDieValue, DoubleSixedRolled(), out puttingOut);
+                legalMove = p.GetComponent<Pawn>().CheckPathValid(firstDieValue, DoubleSixRolled(), out puttingOut);
 
                 if (legalMove)
                     return true;
 
                 //checking for second roll value
-                legalMove = p.GetComponent<Pawn>().CheckPathValid(secondDieValue, DoubleSixedRolled(), out puttingOut);
+                legalMove = p.GetComponent<Pawn>().CheckPathValid(secondDieValue, DoubleSixRolled(), out puttingOut);
 
                 if (legalMove)
                     return true;
@@ -183,7 +183,7 @@ public class Player : MonoBehaviour
         return false;
     }
 
-    protected bool DoubleSixedRolled()
+    protected bool DoubleSixRolled()
     {
         return doubleSixRolled;
     }
@@ -384,13 +384,13 @@ public class Player : MonoBehaviour
         {
             //one pawn is on board so show help of die selection, during first two rolls
             UIController.UIC.ShowSelectDieValue(ut.GetColorInString(myColor), true);
-            dicSelectionTipShowing = true;
+            diceSelectionTipShowing = true;
             //let the player read the pawn selection tip 10 sec
             yield return new WaitForSeconds(10f);
 
             //all legal moves would be shown for the active pawn            
             UIController.UIC.ShowSelectDieValue(ut.GetColorInString(myColor), false);
-            dicSelectionTipShowing = false;
+            diceSelectionTipShowing = false;
         }
     }
 }
