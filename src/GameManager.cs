@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
         }
         DontDestroyOnLoad(this);
         inst = this;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         mpGameOn = false;
     }
 
@@ -216,8 +216,7 @@ public class GameManager : MonoBehaviour
         // Peers turn "GamePaused" into a disconnect screen in UpdateReceivedMessage.
         if (State == GameState.internetTwoPlayer || State == GameState.internetFourPlayer)
         {
-            string pData = "GamePaused" + "," + LocalPlayerName;
-            SendCurrentPlayerStateMessages(pData);
+            SendCurrentPlayerStateMessages("GamePaused" + "," + LocalPlayerName);
         }
         if (gameOver)
         {
@@ -765,8 +764,7 @@ public class GameManager : MonoBehaviour
 
                 if (pName != string.Empty && teamStr != string.Empty)
                 {
-                    Color pTeam = ut.GetColorFromString(teamStr);
-                    AddHumanPlayer(pName, pTeam);
+                    AddHumanPlayer(pName, ut.GetColorFromString(teamStr));
                 }
             }
         }
@@ -784,11 +782,10 @@ public class GameManager : MonoBehaviour
         foreach (KeyValuePair<Color, string> human in humanPlayers)
         {
             pCount ++;
-            string pName = "Player" + pCount.ToString() + "Name";
-            string pTeam = "Player" + pCount.ToString() + "Team";
-            PlayerPrefs.SetString(pName, human.Value);
-            string pTeamStr = ut.GetColorInString(human.Key);
-            PlayerPrefs.SetString(pTeam, pTeamStr);
+            string nameKey = "Player" + pCount.ToString() + "Name";
+            string teamKey = "Player" + pCount.ToString() + "Team";
+            PlayerPrefs.SetString(nameKey, human.Value);
+            PlayerPrefs.SetString(teamKey, ut.GetColorInString(human.Key));
         }
     }
 
@@ -801,30 +798,26 @@ public class GameManager : MonoBehaviour
     {
         gameOver = true;
         PlayerPrefs.SetString("GameCompleted", "yes");
-        Dictionary<string, int> compNScore = new Dictionary<string, int>();
+        Dictionary<string, int> playersNScores = new Dictionary<string, int>();
         foreach (string pname in humanPlayers.Values)
         {
-            int someScore = 0;
             GameObject human = GameObject.Find(pname);
             if (human != null)
             {
                 if (human.GetComponent<HumanPlayer>() != null)
                 {
-                    someScore = human.GetComponent<HumanPlayer>().Score;
-                    compNScore.Add(pname, someScore);
+                    playersNScores.Add(pname, human.GetComponent<HumanPlayer>().Score);
                 }
             }
         }
         foreach (string cname in compPlayers.Values)
         {
-            int cScore = 0;
             GameObject computer = GameObject.Find(cname);
             if (computer != null)
             {
                 if (computer.GetComponent<CompPlayer>() != null)
                 {
-                    cScore = computer.GetComponent<CompPlayer>().Score;
-                    compNScore.Add(cname, cScore);
+                    playersNScores.Add(cname, computer.GetComponent<CompPlayer>().Score);
                 }
             }
         }
@@ -832,11 +825,11 @@ public class GameManager : MonoBehaviour
         {
             // Wire format is "win,<winner>,<name>,<score>,..." and is parsed by the "win" branch
             // of UpdateReceivedMessage. A name containing a comma would shift every later field.
-            string result = GetInString(compNScore);
+            string result = GetInString(playersNScores);
             result = "win" + "," + winner + result;
             SendCurrentPlayerStateMessages(result);
         }
-        UIController.UIC.ShowResultPanel(winner, compNScore);
+        UIController.UIC.ShowResultPanel(winner, playersNScores);
     }
 
     private string GetInString(Dictionary<string, int> ps)
@@ -975,8 +968,7 @@ public class GameManager : MonoBehaviour
             {
                 return;
             }
-            string pData = "Error" + "," + Inst.LocalPlayerName;
-            Inst.SendCurrentPlayerStateMessages(pData);
+            Inst.SendCurrentPlayerStateMessages("Error" + "," + Inst.LocalPlayerName);
             Inst.StartCoroutine(Inst.GoToStoneWall(Inst.twoHost));
         }
         else
@@ -996,8 +988,7 @@ public class GameManager : MonoBehaviour
                     {
                         return;
                     }
-                    string pData1 = "Error" + "," + Inst.LocalPlayerName;
-                    Inst.SendCurrentPlayerStateMessages(pData1);
+                    Inst.SendCurrentPlayerStateMessages("Error" + "," + Inst.LocalPlayerName);
                     info += "\n" + " error in transit: theme";
                     Inst.ShowInviteeMessage(info);
                     Inst.StartCoroutine(Inst.GoToStoneWall("\n" + " error in transit: theme"));
@@ -1009,16 +1000,16 @@ public class GameManager : MonoBehaviour
                 Inst.ClearAllPlayers();
                 for (int i = 0; i < players; i ++)
                 {
-                    string[] indPis = ps[i].Split(';');
-                    if (indPis.Length > 1 && Inst.ut.IsValidTeamColor(Inst.ut.GetColorFromString(indPis[1])))
+                    string[] nameAndColor = ps[i].Split(';');
+                    if (nameAndColor.Length > 1 && Inst.ut.IsValidTeamColor(Inst.ut.GetColorFromString(nameAndColor[1])))
                     {
                         // Only the entry whose name equals the local player's name sets the local
                         // colour. Every valid entry is still registered as a human player.
-                        if (indPis[0] == Inst.LocalPlayerName)        //Just to be sure
+                        if (nameAndColor[0] == Inst.LocalPlayerName)        //Just to be sure
                         {
-                            Inst.LocalPlayerColor = Inst.ut.GetColorFromString(indPis[1]);
+                            Inst.LocalPlayerColor = Inst.ut.GetColorFromString(nameAndColor[1]);
                         }
-                        Inst.AddHumanPlayer(indPis[0], Inst.ut.GetColorFromString(indPis[1]));
+                        Inst.AddHumanPlayer(nameAndColor[0], Inst.ut.GetColorFromString(nameAndColor[1]));
                     }
                     else
                     {
@@ -1026,8 +1017,7 @@ public class GameManager : MonoBehaviour
                         {
                             return;
                         }
-                        string pData1 = "Error" + "," + Inst.LocalPlayerName;
-                        Inst.SendCurrentPlayerStateMessages(pData1);
+                        Inst.SendCurrentPlayerStateMessages("Error" + "," + Inst.LocalPlayerName);
                         info += "\n" + " error in transit: team color";
                         Inst.ShowInviteeMessage(info);
                         Inst.StartCoroutine(Inst.GoToStoneWall("\n" + " error in transit: team color"));
@@ -1050,8 +1040,7 @@ public class GameManager : MonoBehaviour
                 {
                     return;
                 }
-                string pData1 = "Error" + "," + Inst.LocalPlayerName;
-                Inst.SendCurrentPlayerStateMessages(pData1);
+                Inst.SendCurrentPlayerStateMessages("Error" + "," + Inst.LocalPlayerName);
                 info = "Invalid data";
                 Inst.StartCoroutine(Inst.GoToStoneWall("\n" + info));
                 return;
@@ -1106,13 +1095,13 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public string GetNextPlayerInTurnQue()
     {
-        string nCPlayed = string.Empty;
+        string nextPlayer = string.Empty;
         Color nextColor = GetNextTeamColor(localPlayerColor);
         if (humanPlayers.ContainsKey(nextColor))
         {
-            nCPlayed = humanPlayers[nextColor];
+            nextPlayer = humanPlayers[nextColor];
         }
-        return nCPlayed;
+        return nextPlayer;
     }
 
     public void SendCurrentPlayerStateMessages(string message)
@@ -1180,18 +1169,18 @@ public class GameManager : MonoBehaviour
         else if (msgs[0] == "win")
         {
             string winner = msgs[1];
-            Dictionary<string, int> compNScore = new Dictionary<string, int>();
+            Dictionary<string, int> playersNScores = new Dictionary<string, int>();
             // Reads name/score pairs from index 2. A trailing unpaired field, an unparsable score
             // or a repeated name is skipped. For example, "win,W,A,3,B,x" gives {A:3}.
             for (int v = 2; v + 1 < msgs.Length; v += 2)
             {
                 int score;
-                if (int.TryParse(msgs[v + 1], out score) && !compNScore.ContainsKey(msgs[v]))
+                if (int.TryParse(msgs[v + 1], out score) && !playersNScores.ContainsKey(msgs[v]))
                 {
-                    compNScore.Add(msgs[v], score);
+                    playersNScores.Add(msgs[v], score);
                 }
             }
-            UIController.UIC.ShowResultPanel(winner, compNScore);
+            UIController.UIC.ShowResultPanel(winner, playersNScores);
         }
         else if (msgs[0] == "VCEnabled")
         {
