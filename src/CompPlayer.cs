@@ -86,19 +86,19 @@ public class CompPlayer : Player
             {
                 continue;
             }
-            bool temp = false;
+            bool exactValueRequired = false;
             Pawn pawn = p.GetComponent<Pawn>();
             int ci = pawn.CurrentBlockIndex;
             string pColor = ut.GetColorInString(myColor);
             string occupantColor;
 
             // scenario where opponent is reachable with die1
-            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
+            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out exactValueRequired))
             {
                 // ci plus the die is the landing block; a pawn on block 10 with a 4 lands on block
                 // 14. An empty OccupantColor means the block is free and is not treated as a
                 // capture.
-                occupantColor = (pawn.GetBlock(ci + firstDieValue)).GetComponent<Block>().OccupantColor;
+                occupantColor = pawn.GetBlock(ci + firstDieValue).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor != occupantColor)
                 {
                     if (p.GetComponent<Pawn>().Hidden)
@@ -112,9 +112,9 @@ public class CompPlayer : Player
                 }
             }
             // scenario where opponent is reachable with die2
-            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out exactValueRequired))
             {
-                occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
+                occupantColor = pawn.GetBlock(ci + secondDieValue).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor != occupantColor)
                 {
                     if (p.GetComponent<Pawn>().Hidden)
@@ -132,14 +132,14 @@ public class CompPlayer : Player
     }
 
     /// <summary>
-    /// Enters the first pawn whose state has numeric value 0, scoring 20. It spends the die showing
+    /// Enters the first dormant pawn, scoring 20. It spends the die showing
     /// six, or the second die otherwise. Update only calls it after SingleSixRolled.
     /// </summary>
     bool CanBegin()
     {
         foreach (GameObject p in pawns)
         {
-            if ((int)p.GetComponent<Pawn>().MyState == 0)   // pawn is not alive
+            if (p.GetComponent<Pawn>().MyState == Pawn.pawnState.dormant)   // pawn is not alive
             {
                 GameObject g = p.GetComponent<Pawn>().GetBlock(0);
                 // A triple block on block 0 ends the search at the first unentered pawn rather
@@ -179,15 +179,15 @@ public class CompPlayer : Player
             {
                 continue;
             }
-            bool temp = false;
+            bool exactValueRequired = false;
             Pawn pawn = p.GetComponent<Pawn>();
             int ci = pawn.CurrentBlockIndex;
             string pColor = ut.GetColorInString(myColor);
             string occupantColor;
 
-            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
+            if (pawn.CheckPathValid(firstDieValue, DoubleSixRolled(), out exactValueRequired))
             {
-                occupantColor = (pawn.GetBlock(ci + firstDieValue)).GetComponent<Block>().OccupantColor;
+                occupantColor = pawn.GetBlock(ci + firstDieValue).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor == occupantColor)
                 {
                     if (p.GetComponent<Pawn>().Hidden)
@@ -200,9 +200,9 @@ public class CompPlayer : Player
                     return true;
                 }
             }
-            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
+            if (pawn.CheckPathValid(secondDieValue, DoubleSixRolled(), out exactValueRequired))
             {
-                occupantColor = (pawn.GetBlock(ci + secondDieValue)).GetComponent<Block>().OccupantColor;
+                occupantColor = pawn.GetBlock(ci + secondDieValue).GetComponent<Block>().OccupantColor;
                 if (occupantColor != string.Empty && pColor == occupantColor)
                 {
                     if (p.GetComponent<Pawn>().Hidden)
@@ -228,9 +228,9 @@ public class CompPlayer : Player
         {
             if (p.GetComponent<Pawn>().MyState == Pawn.pawnState.alive)
             {
-                bool temp = false;
+                bool exactValueRequired = false;
                 Pawn pn = p.GetComponent<Pawn>();
-                if (pn.CheckPathValid(firstDieValue, DoubleSixRolled(), out temp))
+                if (pn.CheckPathValid(firstDieValue, DoubleSixRolled(), out exactValueRequired))
                 {
                     if (p.GetComponent<Pawn>().Hidden)
                     {
@@ -242,7 +242,7 @@ public class CompPlayer : Player
                     UpdateDiceValues(false);
                     return true;
                 }
-                else if (pn.CheckPathValid(secondDieValue, DoubleSixRolled(), out temp))
+                else if (pn.CheckPathValid(secondDieValue, DoubleSixRolled(), out exactValueRequired))
                 {
                     if (p.GetComponent<Pawn>().Hidden)
                     {
@@ -262,7 +262,7 @@ public class CompPlayer : Player
     public void SetTurn(bool trn)
     {
         // The argument is inverted: false starts this player's turn, true ends it.
-        turn = (!trn) ? true : false;
+        turn = !trn;
         if (turn)
         {
             // The give-up-turn sound is skipped on the first turn, while compTurnCounter is still
@@ -362,19 +362,19 @@ public class CompPlayer : Player
             // One pawn per spawn point. pawnHomePoints is read with the same index, so it needs at
             // least as many entries.
             pawns = new GameObject[pawnSpawnPoints.Count];
-            for (int i = 0; i < (pawnSpawnPoints.Count); i++)
+            for (int i = 0; i < pawnSpawnPoints.Count; i++)
             {
                 pawns[i] = (GameObject)Instantiate(aPawnObject, pawnSpawnPoints[i].transform.position, Quaternion.identity);
                 pawns[i].name = ut.GetPawnName(i, color);
                 pawns[i].transform.parent = this.transform;
 
                 // jumping
-                GameObject p = GameObject.Find("PlatformCollider" + color);
-                GameObject a = GameObject.Find(pawns[i].name);
-                if (p != null && a != null)
+                GameObject platformCollider = GameObject.Find("PlatformCollider" + color);
+                GameObject pawnObject = GameObject.Find(pawns[i].name);
+                if (platformCollider != null && pawnObject != null)
                 {
                     // Each pawn stops colliding with the platform collider of its own colour.
-                    Physics.IgnoreCollision(a.collider, p.collider);
+                    Physics.IgnoreCollision(pawnObject.collider, platformCollider.collider);
                 }
 
                 int maxId = pawnHomePoints[i].GetComponent<Block>().OccupantBlockId(color);

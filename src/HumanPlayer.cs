@@ -134,8 +134,7 @@ public class HumanPlayer:Player {
 
 			for(int j=0; j<pawnSpawnPoints.Count; j++)
 			{
-				Vector3 spwPos = Vector3.zero;
-				spwPos = pawnSpawnPoints[j].transform.position;
+				Vector3 spwPos = pawnSpawnPoints[j].transform.position;
 				spwPos.y = 1.25452f;
 
 				pawns[j] = Instantiate(aPawnObject, spwPos, Quaternion.identity) as GameObject;
@@ -175,9 +174,9 @@ public class HumanPlayer:Player {
 	}
 
 	//user selected the number of pawn he wants to move if both dies have legal moves
-	public void DieValueSelected(string name, int dieValue)
+	public void DieValueSelected(string dieName, int dieValue)
 	{
-		if(name == "DieValueOne")
+		if(dieName == "DieValueOne")
 		{
 			blocksToMove = dieValue;
 			UpdateDiceValues(true);
@@ -191,7 +190,7 @@ public class HumanPlayer:Player {
 			}
 		}
 
-		else if(name == "DieValueTwo")
+		else if(dieName == "DieValueTwo")
 		{
 			blocksToMove = dieValue;
 			UpdateDiceValues(false);
