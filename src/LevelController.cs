@@ -174,16 +174,16 @@ public class LevelController : MonoBehaviour
 
 			if(computerPlayers.Count > 0)
 			{
-				foreach(KeyValuePair<Color,string> humanPlayer in computerPlayers)
+				foreach(KeyValuePair<Color,string> computerPlayer in computerPlayers)
 				{
 					GameObject go = null;
 					
 					go = (Instantiate(playerPF) as Transform).gameObject;
 					
-					go.name = humanPlayer.Value;
+					go.name = computerPlayer.Value;
 					
-					go.GetComponent<CompPlayer>().ActivatePlayer(humanPlayer.Key, false);
-					playingPlayers.Add(humanPlayer.Key , humanPlayer.Value);
+					go.GetComponent<CompPlayer>().ActivatePlayer(computerPlayer.Key, false);
+					playingPlayers.Add(computerPlayer.Key , computerPlayer.Value);
 				}
 			}
 		}
@@ -200,18 +200,18 @@ public class LevelController : MonoBehaviour
 	IEnumerator StartTurn()
 	{
 
-		GameObject tr = GameObject.Find("TapRoll");
+		GameObject tapRoll = GameObject.Find("TapRoll");
 
-		if(tr != null)
+		if(tapRoll != null)
 		{
-			tr.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+			tapRoll.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
 		}
 
 		yield return new WaitForSeconds(6.0f);
 
-		if(tr != null)
+		if(tapRoll != null)
 		{
-			tr.SetActive(false);
+			tapRoll.SetActive(false);
 		}
 		
 		if(GM.State == GameState.local || GM.Host)
@@ -453,16 +453,16 @@ public class LevelController : MonoBehaviour
 
 	/// <summary>
 	/// Maps a board square index and a colour name to a facing. Each colour is a quarter turn from
-	/// the others, so on one square the four pawns face four different ways. For example, range 3
+	/// the others, so on one square the four pawns face four different ways. For example, index 3
 	/// gives Blue East, Red North, Yellow South and Green West.
 	/// </summary>
-	public Vector3 GetLookAtDirection(int range, string pawnColor)
+	public Vector3 GetLookAtDirection(int index, string pawnColor)
 	{
 		Vector3 lookAtVector = Vector3.zero;
 		
-		// All ranges up to 57 fall in exactly one branch. Range 58 and above, or a colour other
+		// All indices up to 57 fall in exactly one branch. Index 58 and above, or a colour other
 		// than "Blue", "Red", "Yellow" or "Green", returns Vector3.zero.
-		if(((range > -5) && (range < 0)) || ((range > 12) && (range < 19)) || ((range == 25)) || ((range > 31) && (range < 38)) || (range < -4))
+		if(((index > -5) && (index < 0)) || ((index > 12) && (index < 19)) || ((index == 25)) || ((index > 31) && (index < 38)) || (index < -4))
 		{
 			if(pawnColor == "Blue")
 				lookAtVector = South;
@@ -476,7 +476,7 @@ public class LevelController : MonoBehaviour
 			if(pawnColor == "Green")
 				lookAtVector = North;
 		}
-		else if(((range > -1) && (range < 6)) || ((range > 18) && (range < 25)) || (range == 12) || ((range > 50) && (range < 58)))
+		else if(((index > -1) && (index < 6)) || ((index > 18) && (index < 25)) || (index == 12) || ((index > 50) && (index < 58)))
 		{
 			if(pawnColor == "Blue")
 				lookAtVector = East;
@@ -490,7 +490,7 @@ public class LevelController : MonoBehaviour
 			if(pawnColor == "Green")
 				lookAtVector = West;
 		}
-		else if(((range > 5) && (range < 12)) || ((range > 38) && (range < 45)))
+		else if(((index > 5) && (index < 12)) || ((index > 38) && (index < 45)))
 		{
 			if(pawnColor == "Blue")
 				lookAtVector = North;
@@ -504,7 +504,7 @@ public class LevelController : MonoBehaviour
 			if(pawnColor == "Green")
 				lookAtVector = South;
 		}
-		else if(((range > 25) && (range < 32)) || (range == 38) || ((range > 44) && (range < 51)))
+		else if(((index > 25) && (index < 32)) || (index == 38) || ((index > 44) && (index < 51)))
 		{
 			if(pawnColor == "Blue")
 				lookAtVector = West;

@@ -108,15 +108,15 @@ public class UIController : MonoBehaviour {
 	/// </summary>
 	private static string previousPlayerTeamColor;
 	
-	private static GameObject tp;
+	private static GameObject tapPawnPanel;
 	
-	private static TapPawn tpScript;
+	private static TapPawn tapPawnScript;
 	
-	private static GameObject tip;
+	private static GameObject tipsPanel;
 	
 	private static ShowTips tipsScript;
 	
-	private static GameObject re;
+	private static GameObject resultPanel;
 	
 	private static GameOver gOverScript;
 
@@ -585,9 +585,9 @@ public class UIController : MonoBehaviour {
 	{
 		// Pawn tips are drawn by the TapPawn component, which takes the team colour. General tips
 		// go to ShowTips instead.
-		if(tpScript != null)
+		if(tapPawnScript != null)
 		{
-			tpScript.ShowTapPawnTip(teamColor, shw);
+			tapPawnScript.ShowTapPawnTip(teamColor, shw);
 			
 		}
 		else
@@ -993,26 +993,26 @@ public class UIController : MonoBehaviour {
 		
 		//Initialize game object and script variables for Tip panel that guides users who 
 		//have trouble selecting a pawn that is out of bounds
-		tp = GameObject.Find("TapPawn");
+		tapPawnPanel = GameObject.Find("TapPawn");
 		
-		if(tp == null)
+		if(tapPawnPanel == null)
 		{
 			Debug.Log ("GO TapPawn not found");
 		}
 		else
 		{
-			tpScript = tp.GetComponent<TapPawn>();
+			tapPawnScript = tapPawnPanel.GetComponent<TapPawn>();
 			
-			if(tpScript == null)
+			if(tapPawnScript == null)
 			{
 				Debug.Log ("Component TapPawn not found");
 			}
 		}
 
 		
-		tip = GameObject.Find("Tips");
+		tipsPanel = GameObject.Find("Tips");
 		
-		if(tip == null)
+		if(tipsPanel == null)
 		{
 			Debug.Log ("GO Tips not found");
 		}
@@ -1020,19 +1020,19 @@ public class UIController : MonoBehaviour {
 		{
 			// Unlike the other lookups, a missing ShowTips component is not logged here. It is
 			// reported only when ShowTips is called.
-			tipsScript = tip.GetComponent<ShowTips>();
+			tipsScript = tipsPanel.GetComponent<ShowTips>();
 		}
 		
 		//Game specific initializations
-		re = GameObject.Find("ResultPanel");		
+		resultPanel = GameObject.Find("ResultPanel");		
 		
-		if(re == null)
+		if(resultPanel == null)
 		{
 			Debug.Log ("Object ResultPanel not found for " + name);
 		}
 		else
 		{
-			gOverScript = re.GetComponent<GameOver>();
+			gOverScript = resultPanel.GetComponent<GameOver>();
 			if(gOverScript == null)
 			{
 				Debug.Log ("Component GameOver not found in ResultPanel");
