@@ -301,8 +301,7 @@ public class AddPlayerButton : MonoBehaviour
             newList.AddRange(teamList);
             for (int i = 0; i < selectedTeamList.Count; i++)
             {
-                string type = selectedTeamList[i];
-                newList.Remove(type);
+                newList.Remove(selectedTeamList[i]);
             }
             newList.TrimExcess();
             FillList(newList);
@@ -328,8 +327,7 @@ public class AddPlayerButton : MonoBehaviour
     bool NameTaken(string name)
     {
         // GameManager keys players by colour, so only the values are names.
-        Dictionary<Color, string> humanPlayers = new Dictionary<Color, string>();
-        humanPlayers = GameManager.Inst.GetHumanPlayers();
+        Dictionary<Color, string> humanPlayers = GameManager.Inst.GetHumanPlayers();
        
         if (humanPlayers.Count == 0)
         {
@@ -337,9 +335,7 @@ public class AddPlayerButton : MonoBehaviour
             return false;
         }
 
-        Dictionary<Color, string>.ValueCollection vcol = humanPlayers.Values;
-
-        foreach (string pname in vcol)
+        foreach (string pname in humanPlayers.Values)
         {
             if (pname == name)
             {

@@ -6,7 +6,7 @@ public class BallBounce : MonoBehaviour
     public float bounceRate = 1.5f;
     public AudioClip ballBounceClip;
 
-    private bool firstVelocity = false;
+    private bool velocitySaved = false;
     private Vector3 savedVelocity;
     private GameObject goUI;
     private bool menuLoading = false;
@@ -80,14 +80,13 @@ public class BallBounce : MonoBehaviour
     {
         // The velocity at the first impact is kept as the reference, and later bounces reuse it
         // rather than the actual rebound.
-        if (firstVelocity == false)
+        if (velocitySaved == false)
         {
             savedVelocity = rigidbody.velocity;
-            firstVelocity = true;
+            velocitySaved = true;
         }
 
-        ContactPoint contact = col.contacts[0];
-        Vector3 contactPoint = contact.point;
+        Vector3 contactPoint = col.contacts[0].point;
 
         //reduce bounced to less than original velocity
         gameObject.rigidbody.velocity = new Vector3(0, savedVelocity.y, 0);

@@ -24,7 +24,6 @@ public class DiceCamSmoothFollow : MonoBehaviour
 
     public void ActivateDiceCam()
     {
-        dice = new GameObject[0];
         dice = GameObject.FindGameObjectsWithTag("Die");
         // Without exactly two Die-tagged objects it retries a second later. Until then LateUpdate
         // takes the hand-back branch.
@@ -32,7 +31,6 @@ public class DiceCamSmoothFollow : MonoBehaviour
         {
             StartCoroutine(WaitAndActivate());
         }
-        enable = true;
         enable = true;
 
         Vector3 v = transform.position;

@@ -38,12 +38,12 @@ public class DiceRoll : MonoBehaviour
         {
             for (int i = 0; i < 2; i++)
             {
-                GameObject tmp = (GameObject)Instantiate(die, diceSpawnPoint.transform.position, Quaternion.identity);
-                tmp.gameObject.name = "d6";
-                tmp.gameObject.SetActive(false);
-                tmp.gameObject.transform.Rotate(new Vector3(Random.value * 360, Random.value * 360, Random.value * 360));
-                tmp.gameObject.rigidbody.AddRelativeForce(Vector3.forward * 20000);
-                dice.Add(tmp.gameObject);
+                GameObject newDie = (GameObject)Instantiate(die, diceSpawnPoint.transform.position, Quaternion.identity);
+                newDie.name = "d6";
+                newDie.SetActive(false);
+                newDie.transform.Rotate(new Vector3(Random.value * 360, Random.value * 360, Random.value * 360));
+                newDie.rigidbody.AddRelativeForce(Vector3.forward * 20000);
+                dice.Add(newDie);
 
             }
             roll = true;
@@ -85,7 +85,7 @@ public class DiceRoll : MonoBehaviour
     // check if the dice are still rolling
     public bool IsRolling()
     {
-        int update = 0;
+        int rollingCount = 0;
         for (int i = 0; i < dice.Count; i++)
         {
             if (dice[i] == null)
@@ -94,11 +94,11 @@ public class DiceRoll : MonoBehaviour
             }
             if (dice[i].GetComponent<Die_d6>().rolling)
             {
-                ++update;
+                ++rollingCount;
             }
         }
         // A null die counts as not rolling.
-        return update > 0;
+        return rollingCount > 0;
     }
 
     private void GetValues()
@@ -140,7 +140,7 @@ public class DiceRoll : MonoBehaviour
 
     Vector3 Force()
     {
-        Vector3 under = Vector3.zero + new Vector3(2.0f + Random.value * 7.0f, 0.5f + Random.value * 4.0f, -2.0f - Random.value * 3.0f);
+        Vector3 under = new Vector3(2.0f + Random.value * 7.0f, 0.5f + Random.value * 4.0f, -2.0f - Random.value * 3.0f);
 
         // Lerp with t = 1 returns under, so the spawn position does not affect the direction.
         // Random.Range(-1, 1) on ints yields -1 or 0, so x and z are either negated or zeroed.

@@ -29,8 +29,7 @@ public class DiceSelected : MonoBehaviour
         }
 
         // the number of blocks to be moved decided
-        string currPlayer = string.Empty;
-        currPlayer = LevelController.LM.CurrentPlayer;
+        string currPlayer = LevelController.LM.CurrentPlayer;
         // The current player's name must match a scene object name that carries HumanPlayer.
         GameObject currPlayerObj = GameObject.Find(currPlayer);
         if (currPlayerObj != null)
@@ -56,10 +55,8 @@ public class DiceSelected : MonoBehaviour
     /// </summary>
     string SelectedDie()
     {
-        string obj = name;
-
-        if (obj == "BlueDiceOneButton" || obj == "RedDiceOneButton" ||
-            obj == "YellowDiceOneButton" || obj == "GreenDiceOneButton")
+        if (name == "BlueDiceOneButton" || name == "RedDiceOneButton" ||
+            name == "YellowDiceOneButton" || name == "GreenDiceOneButton")
         {
             return "DieValueOne";
         }

@@ -19,13 +19,13 @@ public class DieForceDown : MonoBehaviour
 
     void OnCollisionStay(Collision other)
     {
-        string name = other.gameObject.name;
-        if (name == "d6")
+        string otherName = other.gameObject.name;
+        if (otherName == "d6")
         {
             ContactPoint c = other.contacts[0];
             this.rigidbody.AddForce(deltaForce * c.normal);
         }
-        else if (name == "BoardCollider")
+        else if (otherName == "BoardCollider")
         {
             isGrounded = true;
         }

@@ -43,8 +43,7 @@ public class Die_d6 : Die
 
     void OnCollisionEnter(Collision collision)
     {
-        ContactPoint contact = collision.contacts[0];
-        Vector3 pos = contact.point;
+        Vector3 pos = collision.contacts[0].point;
         float impactMagnitude = collision.relativeVelocity.magnitude;
         if (collision.collider.name == "d6" && dieTouchDie != null)
         {

@@ -39,8 +39,7 @@ public class FPSCounter : MonoBehaviour
             {
                 float fps = accum / frames;
                 int i = (int)fps;
-                string format = System.String.Format("{0}", i);
-                guiText.text = format;
+                guiText.text = System.String.Format("{0}", i);
                 if (fps > 30)
                     guiText.material.color = Color.green;
                 else if (fps > 10)

@@ -105,9 +105,7 @@ public class FacialAnimation : MonoBehaviour
             Debug.LogError("Could not find data file in Resources folder: " + fileName);
             return details;
         }
-        string jsonString = dataFile.text;
-
-        Hashtable result = jsonString.hashtableFromJson();
+        Hashtable result = dataFile.text.hashtableFromJson();
         IDictionary frames = result["frames"] as IDictionary;
 
         // Every frame needs frame, spriteSourceSize, sourceSize, trimmed and rotated; rotated and

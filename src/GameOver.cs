@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 public class GameOver : MonoBehaviour
 {
-    string topscorer;
-    int topscore;
+    string topScorerName;
+    int topScoreValue;
     Vector3 showPosition;
 
     GameObject winner;
@@ -20,15 +20,15 @@ public class GameOver : MonoBehaviour
 
     void Start()
     {
-        // Without saved data topscore starts at 0 and topscorer at null, so the label reads "Top
-        // Scorer: " with no name.
+        // Without saved data topScoreValue starts at 0 and topScorerName at null, so the label reads
+        // "Top Scorer: " with no name.
         if (PlayerPrefs.HasKey("TopScorer"))
         {
-            topscorer = PlayerPrefs.GetString("TopScorer");
+            topScorerName = PlayerPrefs.GetString("TopScorer");
         }
         if (PlayerPrefs.HasKey("TopScore"))
         {
-            topscore = PlayerPrefs.GetInt("TopScore");
+            topScoreValue = PlayerPrefs.GetInt("TopScore");
         }
 
         showPosition = Vector3.zero;
@@ -95,21 +95,19 @@ public class GameOver : MonoBehaviour
     /// Only positive scores can become top score; on a tie the first player met keeps it, and the
     /// saved record changes only when strictly beaten.
     /// </summary>
-    public void ShowResult(string winner, Dictionary<string, int> playersWithScore)
+    public void ShowResult(string winnerName, Dictionary<string, int> playersWithScore)
     {
         int playerScore = 0;
         string playerName = string.Empty;
 
         if (lblWinner != null)
         {
-            lblWinner.text = StringLengthControl(winner) + ": WINS";
+            lblWinner.text = StringLengthControl(winnerName) + ": WINS";
         }
 
         if (playersWithScore.Count != 0)
         {
-            Dictionary<string, int>.KeyCollection cols = playersWithScore.Keys;
-
-            foreach (string pname in cols)
+            foreach (string pname in playersWithScore.Keys)
             {
                 int score = playersWithScore[pname];
 
@@ -119,7 +117,7 @@ public class GameOver : MonoBehaviour
                     playerName = pname;
                 }
 
-                if (pname == winner)
+                if (pname == winnerName)
                 {
                     // lblWinnerScore is not checked for null here, unlike lblWinner.
                     lblWinnerScore.text = "SCORE: " + score.ToString();
@@ -127,16 +125,16 @@ public class GameOver : MonoBehaviour
             }
         }
 
-        if (topscore < playerScore)
+        if (topScoreValue < playerScore)
         {
-            topscore = playerScore;
-            PlayerPrefs.SetInt("TopScore", topscore);
-            topscorer = playerName;
-            PlayerPrefs.SetString("TopScorer", topscorer);
+            topScoreValue = playerScore;
+            PlayerPrefs.SetInt("TopScore", topScoreValue);
+            topScorerName = playerName;
+            PlayerPrefs.SetString("TopScorer", topScorerName);
         }
 
-        lblTopScorer.text = "Top Scorer: " + topscorer;
-        lblTopScore.text = "Top Score: " + topscore.ToString();
+        lblTopScorer.text = "Top Scorer: " + topScorerName;
+        lblTopScore.text = "Top Score: " + topScoreValue.ToString();
 
         // showPosition is zero, so the panel tweens to its parent's origin over 1 s.
         TweenPosition.Begin(gameObject, 1f, showPosition);

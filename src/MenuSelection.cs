@@ -10,14 +10,14 @@ public class MenuSelection : MonoBehaviour
 {
     public Vector3[] customPosition;
 
-    Vector3 currentPosition = Vector3.zero;
+    Vector3 startPosition = Vector3.zero;
     Vector3 destination = Vector3.zero;
     Vector3 right = Vector3.zero;
     Vector3 left = Vector3.zero;
 
 	void Start () 
     {
-        this.currentPosition = this.transform.position;
+        this.startPosition = this.transform.position;
         this.destination = new Vector3(0.32f, 2.65f, -0.1f);
         this.right = new Vector3(-9f, 2.85f, -0.1f);
         this.left = new Vector3(5.5f, 2.85f, -0.1f);
@@ -43,7 +43,7 @@ public class MenuSelection : MonoBehaviour
 
     public void MoveToStart()
     {        
-        gameObject.MoveTo(this.currentPosition, 2, 0, EaseType.easeInExpo);
+        gameObject.MoveTo(this.startPosition, 2, 0, EaseType.easeInExpo);
         
     }
 

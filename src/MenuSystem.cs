@@ -22,7 +22,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goTP = GameObject.Find("TitlePanel");
         if (goTP != null)
         {
-            ShowTitle compST = goTP.GetComponent<ShowTitle>() as ShowTitle;
+            ShowTitle compST = goTP.GetComponent<ShowTitle>();
             if (compST != null)
             {
                 // Runs on this object, so it stops if this object is disabled.
@@ -53,7 +53,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goMP = GameObject.Find("MenuPanel");
         if (goMP != null)
         {
-            ShowMenu compSM = goMP.GetComponent<ShowMenu>() as ShowMenu;
+            ShowMenu compSM = goMP.GetComponent<ShowMenu>();
             if (compSM != null)
             {
                 compSM.LoadMenuPanel(sh);
@@ -74,7 +74,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goSPP = GameObject.Find("SinglePlayerPanel");
         if (goSPP != null)
         {
-            ShowSinglePlayer compSP = goSPP.GetComponent<ShowSinglePlayer>() as ShowSinglePlayer;
+            ShowSinglePlayer compSP = goSPP.GetComponent<ShowSinglePlayer>();
             if (compSP != null)
             {
                 compSP.LoadSinglePlayerPanel(sh);
@@ -95,7 +95,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goMPP = GameObject.Find("MultiPlayerPanel");
         if (goMPP != null)
         {
-            ShowMultiPlayer compMP = goMPP.GetComponent<ShowMultiPlayer>() as ShowMultiPlayer;
+            ShowMultiPlayer compMP = goMPP.GetComponent<ShowMultiPlayer>();
             if (compMP != null)
             {
                 compMP.LoadMultiPlayerPanel(sh);
@@ -116,7 +116,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goSP = GameObject.Find("SettingsPanel");
         if (goSP != null)
         {
-            ShowSettings compSet = goSP.GetComponent<ShowSettings>() as ShowSettings;
+            ShowSettings compSet = goSP.GetComponent<ShowSettings>();
             if (compSet != null)
             {
                 compSet.LoadSettingsPanel(sh);
@@ -137,7 +137,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goTP = GameObject.Find("TutorialPanel");
         if (goTP != null)
         {
-            ShowTutorials compT = goTP.GetComponent<ShowTutorials>() as ShowTutorials;
+            ShowTutorials compT = goTP.GetComponent<ShowTutorials>();
             if (compT != null)
             {
                 compT.LoadTutorialsPanel(sh);
@@ -158,7 +158,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goSP = GameObject.Find("CreditPanel");
         if (goSP != null)
         {
-            ShowCredits compC = goSP.GetComponent<ShowCredits>() as ShowCredits;
+            ShowCredits compC = goSP.GetComponent<ShowCredits>();
             if (compC != null)
             {
                 compC.LoadCreditPanel(sh);
@@ -179,7 +179,7 @@ public class MenuSystem : MonoBehaviour
         GameObject goRP = GameObject.Find("ResumePanel");
         if (goRP != null)
         {
-            ShowResume compR = goRP.GetComponent<ShowResume>() as ShowResume;
+            ShowResume compR = goRP.GetComponent<ShowResume>();
             if (compR != null)
             {
                 compR.LoadResumePanel(sh);

@@ -18,9 +18,9 @@ public class StartNewButton : MonoBehaviour {
 		GameManager.Inst.Resumed_Game = false;
 		
 		// to stop moving
-		GameObject b = GameObject.Find("BouncingBall");
-		if(b != null)
-			b.GetComponent<BallBounce>().StartNew();
+		GameObject ball = GameObject.Find("BouncingBall");
+		if(ball != null)
+			ball.GetComponent<BallBounce>().StartNew();
 		else
 			Debug.Log("Bounceing Ball object not found");
 		
